@@ -60,9 +60,9 @@ namespace TIGLP
             else if (jump == true)
             {
                 if (invert == false)
-                    position.Y -= gravity;//fall
-                else
                     position.Y += gravity;//fall
+                else
+                    position.Y -= gravity;//fall
                 // Fall speed is capped once gravity reaches 40 pixels per frame.
                 if (gravity < 40)
                     gravity += 1.3f;//increase the rate of the fall
