@@ -10,7 +10,10 @@ namespace Microsoft.Xna.Framework.Storage
 {
     public sealed class StorageDevice
     {
-        static readonly string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "SavedGames");
+        static string Root
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "SavedGames"); }
+        }
 
         public static IAsyncResult BeginShowSelector(PlayerIndex player, AsyncCallback callback, object state)
         {
@@ -28,7 +31,7 @@ namespace Microsoft.Xna.Framework.Storage
             {
                 try
                 {
-                    Directory.CreateDirectory(root);
+                    Directory.CreateDirectory(Root);
                     return true;
                 }
                 catch
@@ -40,7 +43,7 @@ namespace Microsoft.Xna.Framework.Storage
 
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
         {
-            return Completed(new StorageContainer(Directory.CreateDirectory(Path.Combine(root, displayName)).FullName), callback, state);
+            return Completed(new StorageContainer(Directory.CreateDirectory(Path.Combine(Root, displayName)).FullName), callback, state);
         }
 
         public StorageContainer EndOpenContainer(IAsyncResult result)
