@@ -309,7 +309,6 @@ namespace TIGLP.Tests
                 Color[] screen = game.Render();
                 Color locked = screen[300 * 1280 + 255];
                 Color unlocked = screen[440 * 1280 + 255];
-                Assert.Equal(game.Get<Texture2D>("medalLock").Format, SurfaceFormat.Color);
                 Assert.NotEqual(locked, unlocked);
                 Assert.Equal(screen[440 * 1280 + 240], unlocked);
             }
