@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -145,6 +146,26 @@ namespace TIGLP.Tests
                 return frame < 5 || Get<bool>("showPressStart") || Get<bool>("GameLoadRequested");
             }));
             Game.Run();
+        }
+
+        /// <summary>
+        /// Runs the body with the local application data folder, where the storage device lives,
+        /// pointed at a new temporary folder, which it is handed.
+        /// </summary>
+        public static void WithDataFolder(Action<string> body)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "TIGLP.Tests." + Guid.NewGuid());
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            try
+            {
+                body(folder);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            }
         }
 
         /// <summary>

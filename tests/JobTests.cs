@@ -317,9 +317,7 @@ namespace TIGLP.Tests
         [Fact]
         public void ChosenDeviceGetsTheSaveOnRestartAndANewGameLoadsItBack()
         {
-            string home = Path.Combine(Path.GetTempPath(), "TIGLP.Tests." + Guid.NewGuid());
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            try
+            GameDriver.WithDataFolder(home =>
             {
                 using (GameDriver game = new GameDriver())
                 {
@@ -341,12 +339,7 @@ namespace TIGLP.Tests
                     Assert.True(game.Get<bool>("medal2"));
                     Assert.False(game.Get<bool>("medal1"));
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
-                Directory.Delete(home, true);
-            }
+            });
         }
 
         [Fact]

@@ -200,9 +200,7 @@ namespace TIGLP.Tests
         [Fact]
         public void SaveThatEndsBeforeTheLevelFourFieldsLoadsThemAtZero()
         {
-            string home = Path.Combine(Path.GetTempPath(), "TIGLP.Tests." + Guid.NewGuid());
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            try
+            GameDriver.WithDataFolder(home =>
             {
                 string folder = Directory.CreateDirectory(Path.Combine(home, "SavedGames", "TIGLP")).FullName;
                 using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(folder, "GameDataTIGLP.sav"))))
@@ -228,12 +226,7 @@ namespace TIGLP.Tests
                     Assert.False(game.Get<bool>("medal8"));
                     Assert.False(game.Get<bool>("showDisabledDevice"));
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
-                Directory.Delete(home, true);
-            }
+            });
         }
     }
 }
