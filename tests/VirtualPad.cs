@@ -10,7 +10,7 @@ namespace TIGLP.Tests
     /// </summary>
     sealed class VirtualPad : IDisposable
     {
-        public const int A = 0, B = 1, Y = 3, Back = 4, Start = 6;
+        public const int Start = 6;
 
         const string sdl = "libSDL2-2.0.so.0";
 
