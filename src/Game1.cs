@@ -65,7 +65,7 @@ namespace TIGLP
         SoundEffect explosion, tada, celebration;
 
         Color[] playerTextureData;
-        Color[] blockTextureData;
+        Color[] invertSpikeTextureData;
         Color[] spikeTextureData;
 
         Player player = new Player(PlayerIndex.One);
@@ -192,10 +192,9 @@ namespace TIGLP
             spikeTextureData = new Color[spikeTexture.Width * spikeTexture.Height];
             spikeTexture.GetData(spikeTextureData);
 
-            // blockTextureData holds the pixels of the inverted spike texture. The block collision
-            // test below pairs it with inverted runs.
-            blockTextureData = new Color[invertSpikeTexture.Width * invertSpikeTexture.Height];
-            invertSpikeTexture.GetData(blockTextureData);
+            // The block collision test below pairs the inverted spike's pixels with inverted runs.
+            invertSpikeTextureData = new Color[invertSpikeTexture.Width * invertSpikeTexture.Height];
+            invertSpikeTexture.GetData(invertSpikeTextureData);
         }
 
         /// <summary>
@@ -3396,7 +3395,7 @@ namespace TIGLP
                                                         // the spike or inverted-spike pixel mask, chosen by
                                                         // whether the world is inverted, not against the
                                                         // block texture.
-                                                        if ((invert && IntersectPixels(block.rectangle, blockTextureData, player.rectangle, playerTextureData)) || (!invert && IntersectPixels(block.rectangle, spikeTextureData, player.rectangle, playerTextureData)))
+                                                        if ((invert && IntersectPixels(block.rectangle, invertSpikeTextureData, player.rectangle, playerTextureData)) || (!invert && IntersectPixels(block.rectangle, spikeTextureData, player.rectangle, playerTextureData)))
                                                         {
                                                             crashedF();
                                                         }

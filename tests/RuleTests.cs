@@ -114,7 +114,7 @@ namespace TIGLP.Tests
             {
                 Color[] playerData = game.Get<Color[]>("playerTextureData");
                 Color[] spikeData = game.Get<Color[]>("spikeTextureData");
-                Color[] invertedSpikeData = game.Get<Color[]>("blockTextureData");
+                Color[] invertedSpikeData = game.Get<Color[]>("invertSpikeTextureData");
                 Rectangle shape = new Rectangle(0, 0, 50, 50);
                 Func<Color[], int, int, bool> hits = (data, x, y) => (bool)game.Call("IntersectPixels", shape, data, new Rectangle(x, y, 50, 50), playerData);
 
