@@ -3326,13 +3326,13 @@ namespace TIGLP
                                                 // px per frame until it reaches its base height
                                                 // shifted by the floor offset, then is marked
                                                 // landed.
-                                                if(block.position.X > 1280 && block.position.X < 1281 + 10)
+                                                if(block.position.X > screenWidth && block.position.X < screenWidth + 11)
                                                 {
                                                     block.position.Y += 750;
                                                 }
                                                 else
                                                 {
-                                                    if(!block.landed && block.position.X < 1280 - 200)
+                                                    if(!block.landed && block.position.X < screenWidth - 200)
                                                     {
                                                         if(block.position.Y > block.origY + floorPosition.Y - 550)
                                                         {
@@ -3356,7 +3356,7 @@ namespace TIGLP
                                             // On entry during inversion, y becomes 800 - y,
                                             // mirroring about y = 400. For example, a floor object
                                             // at 500 moves to 300, the raised floor position.
-                                            if (invert && block.position.X > 1280 && block.position.X < 1281 + 10)
+                                            if (invert && block.position.X > screenWidth && block.position.X < screenWidth + 11)
                                             {
                                                 block.position.Y += (2 * (500 - block.position.Y)) - 200;
                                                 block.inverted = true;
@@ -3409,13 +3409,13 @@ namespace TIGLP
                                             spike.Update(gameTime, Window.ClientBounds);
                                             if (blocksRise)
                                             {
-                                                if (spike.position.X > 1280 && spike.position.X < 1281 + 10)
+                                                if (spike.position.X > screenWidth && spike.position.X < screenWidth + 11)
                                                 {
                                                     spike.position.Y += 750;
                                                 }
                                                 else
                                                 {
-                                                    if (!spike.landed && spike.position.X < 1280 - 200)
+                                                    if (!spike.landed && spike.position.X < screenWidth - 200)
                                                     {
                                                         if (spike.position.Y > spike.origY + floorPosition.Y - 550)
                                                         {
@@ -3429,7 +3429,7 @@ namespace TIGLP
                                                     }
                                                 }
                                             }
-                                            if (invert && spike.position.X > 1280 && spike.position.X < 1281 + 10)
+                                            if (invert && spike.position.X > screenWidth && spike.position.X < screenWidth + 11)
                                             {
                                                 spike.position.Y += (2 * (500 - spike.position.Y)) - 200;
                                                 spike.inverted = true;
@@ -3469,13 +3469,13 @@ namespace TIGLP
                                             pit.Update(gameTime, Window.ClientBounds);
                                             if (blocksRise)
                                             {
-                                                if (pit.position.X > 1280 && pit.position.X < 1281 + 10)
+                                                if (pit.position.X > screenWidth && pit.position.X < screenWidth + 11)
                                                 {
                                                     pit.position.Y += 750;
                                                 }
                                                 else
                                                 {
-                                                    if (!pit.landed && pit.position.X < 1280 - 200)
+                                                    if (!pit.landed && pit.position.X < screenWidth - 200)
                                                     {
                                                         if (pit.position.Y > pit.origY + floorPosition.Y - 550)
                                                         {
@@ -3489,7 +3489,7 @@ namespace TIGLP
                                                     }
                                                 }
                                             }
-                                            if (invert && pit.position.X > 1280 && pit.position.X < 1281 + 10)
+                                            if (invert && pit.position.X > screenWidth && pit.position.X < screenWidth + 11)
                                             {
                                                 // Pits are tiles, not symmetric shapes, so they move
                                                 // up a fixed 270 px instead of being mirrored.
