@@ -75,7 +75,7 @@ namespace TIGLP
 
         Vector2 floorPosition = new Vector2(99, screenHeight - 170);
         private List<float> origFloorY = new List<float>();
-        Vector2 barrierPosition = new Vector2(17700, 0 - 5);
+        Vector2 barrierPosition = new Vector2(17700, -5);
         private List<float> origBarrierX = new List<float>();
         List<Particle> particles = new List<Particle>();
         Vector2 arrowRightPos = new Vector2((screenWidth / 2) - 340, (screenHeight / 2) - 55);
@@ -1999,7 +1999,7 @@ namespace TIGLP
             explosion.Play();
             // Create the particles roughly in the center of the sprite.
             for (int i = 0; i <= 50; i++)
-                particles.Add(new Particle(player.position + player.origin, MathHelper.ToRadians((float)random.Next(360)), 20 + random.Next(-5, 5), 1 + random.Next(1)));
+                particles.Add(new Particle(player.position + player.origin, MathHelper.ToRadians(random.Next(360)), 20 + random.Next(-5, 5), 1 + random.Next(1)));
 
         }
 
@@ -3349,7 +3349,7 @@ namespace TIGLP
 
                                             // While blocksFall is on, objects sink 13 px per frame
                                             // once they pass x 340 on their way off the left side.
-                                            if (blocksFall && block.position.X < 340 && block.position.X > 0 - 50)
+                                            if (blocksFall && block.position.X < 340 && block.position.X > -50)
                                             {
                                                 block.position.Y += 13;
                                             }
@@ -3434,7 +3434,7 @@ namespace TIGLP
                                                 spike.position.Y += (2 * (500 - spike.position.Y)) - 200;
                                                 spike.inverted = true;
                                             }
-                                            if (blocksFall && spike.position.X < 340 && spike.position.X > 0 - 50)
+                                            if (blocksFall && spike.position.X < 340 && spike.position.X > -50)
                                             {
                                                 spike.position.Y += 13;
                                             }
@@ -3497,7 +3497,7 @@ namespace TIGLP
                                                 pit.inverted = true;
                                             }
 
-                                            if (blocksFall && pit.position.X < 340 && pit.position.X > 0 - 50)
+                                            if (blocksFall && pit.position.X < 340 && pit.position.X > -50)
                                             {
                                                 pit.position.Y += 13;
                                             }
@@ -3571,8 +3571,8 @@ namespace TIGLP
                                                     // measured from the first spike's spawn-relative
                                                     // origin at (2000, 500). resetGame uses this to
                                                     // place other flags relative to the restored one.
-                                                    flags[flagNumb].distMoved.X = 0 - (spikes[0].position.X - 2000);
-                                                    flags[flagNumb].distMoved.Y = 0 - (spikes[0].position.Y - 500);
+                                                    flags[flagNumb].distMoved.X = -(spikes[0].position.X - 2000);
+                                                    flags[flagNumb].distMoved.Y = -(spikes[0].position.Y - 500);
                                                     flags[flagNumb].invert = invert;
                                                     flags[flagNumb].inverted = invert;
                                                     flags[flagNumb].invertRecovering = invertRecovering;
